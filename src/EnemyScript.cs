@@ -28,9 +28,7 @@ public class EnemyScript : MonoBehaviour {
 			{
 				switcherScript.SetShipType (newType);
 
-				// Reads the applied type, not newType, so the speed may follow the previous type
-				// until the switcher's next Update.
-				switch(switcherScript.GetShipType())
+				switch(newType)
 				{
 				case 0:
 					waypointWalker.movementSpeed = 0.0f;

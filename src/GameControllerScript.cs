@@ -84,7 +84,7 @@ public class GameControllerScript : MonoBehaviour {
 
 	private bool waitForNextLevel;
 	private bool waitForReplay;
-	private int levelPointer;
+	private static int levelPointer;
 
 	private string[] levels = new string[] { "Level01", "Level02"};
 }
