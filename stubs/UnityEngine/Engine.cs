@@ -56,6 +56,7 @@ namespace UnityEngine {
 					MethodInfo method = b.GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
 					if (method == null)
 						continue;
+					// Each behaviour's gizmos start in white, as in the editor.
 					Gizmos.color = Color.white;
 					try {
 						method.Invoke(b, args);
