@@ -35,6 +35,10 @@ public class LaserScript : MonoBehaviour {
 	void Update () {
 		// Unbounded ray along the emitter's local up axis; the first collider hit stops the beam.
 		RaycastHit2D hitInfo = Physics2D.Raycast(laserEmitter.position, laserEmitter.up);
+		// With nothing hit, the beam and its collider keep their last length.
+		if (hitInfo.collider == null) {
+			return;
+		}
 		
 		// Touching the beam calls PlayerKilled every frame, which the controller only acts on
 		// once.

@@ -11,11 +11,20 @@ public class PlayerScript : MonoBehaviour {
 		switcherScript = this.transform.FindChild ("Orientation/ShipTypeSwitcher").gameObject.GetComponent<ShipTypeSwitcherScript> ();
 		switcherScript.SetShipType (0);
 	}
+
+	void Update () {
+		// A release is kept for the next physics step, which may come in a later frame or not at all
+		// in this one.
+		if (Input.GetKeyUp("e")) {
+			switchKeyReleased = true;
+		}
+	}
 	
 	// Update is called once per frame
 	void FixedUpdate () {
 		// SWITCH SHIP TYPES
-		if (Input.GetKeyUp("e")) {
+		if (switchKeyReleased) {
+			switchKeyReleased = false;
 			Debug.Log ("KEY");
 			shipType++;
 			// Cycles 0, 1, 2, then back to 0.
@@ -92,6 +101,7 @@ public class PlayerScript : MonoBehaviour {
 	private ShipTypeSwitcherScript switcherScript;
 
 	bool isKeyPressed;
+	bool switchKeyReleased;
 
 	public int shipType;
 

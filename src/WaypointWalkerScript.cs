@@ -7,7 +7,7 @@ public class WaypointWalkerScript : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		// With one waypoint, nextWaypoint stays unset and FixedUpdate throws.
+		// With one waypoint there is no path, and the walker stays where it is placed.
 		if (waypoints.GetLength (0) > 1) {
 			this.transform.position = waypoints [0].transform.position;
 			nextWaypoint = waypoints [1];
@@ -18,7 +18,7 @@ public class WaypointWalkerScript : MonoBehaviour {
 	
 	// Update is called once per frame
 	void FixedUpdate () {
-		if (waypoints.GetLength (0) > 0) {
+		if (waypoints.GetLength (0) > 1) {
 						// hy is the arrival radius; it must exceed one step (movementSpeed times
 						// the timestep) or the walker can overshoot and circle.
 						if ((nextWaypoint.transform.position - this.transform.position).magnitude < hy) {

@@ -42,11 +42,11 @@ public class JobTests {
 		Do("axis Horizontal " + -m, "run 30", "axis Horizontal 0");
 	}
 
-	static string Gizmos() {
+	static string Output(params string[] commands) {
 		TextWriter console = System.Console.Out;
 		StringWriter lines = new StringWriter();
 		System.Console.SetOut(lines);
-		Do("gizmos");
+		Do(commands);
 		System.Console.SetOut(console);
 		return lines.ToString();
 	}
@@ -74,7 +74,7 @@ public class JobTests {
 	[Fact]
 	public void KeyECyclesTheShipTypeAndTheShownModel() {
 		StartLevel(0);
-		Do("press e", "run 2");
+		Do("press e", "run 3");
 		Assert.Equal(1, Find("Player").GetComponent<PlayerScript>().shipType);
 		Transform switcher = Find("Player/Orientation/ShipTypeSwitcher");
 		Assert.False(switcher.FindChild("ShipTypeOne").gameObject.activeSelf);
@@ -86,7 +86,7 @@ public class JobTests {
 	public void ShipTypeWrapsBothWaysAndBackKeysStepOncePerPress() {
 		StartLevel(0);
 		PlayerScript player = Find("Player").GetComponent<PlayerScript>();
-		Do("press e", "run 2", "press e", "run 2", "press e", "run 2");
+		Do("press e", "run 3", "press e", "run 3", "press e", "run 3");
 		Assert.Equal(0, player.shipType);
 		Do("axis BackKeys -1", "run 5");
 		Assert.Equal(2, player.shipType);
@@ -112,6 +112,9 @@ public class JobTests {
 		Assert.InRange(Vector3.Angle(patrol.up, new Vector3(6, -1, 0) - patrol.position), 0, 1);
 		Do("run 160");
 		Assert.InRange(Vector3.Angle(patrol.up, new Vector3(6, -4, 0) - patrol.position), 0, 1);
+		GameObject sentry = new GameObject("Sentry");
+		sentry.AddComponent<WaypointWalkerScript>().waypoints = new[] { new GameObject("Waypoint").AddComponent<Waypoint>() };
+		Assert.DoesNotContain("Exception", Output("run 2"));
 	}
 
 	[Fact]
@@ -150,6 +153,9 @@ public class JobTests {
 		WalkIntoLaser(1);
 		Assert.Null(Find("Player"));
 		Assert.True(Shown("TextLost"));
+		laser.FindChild("LaserEmitter").localEulerAngles = new Vector3(0, 0, 90);
+		Assert.DoesNotContain("Exception", Output("run 1"));
+		Assert.Equal(3, laser.GetComponent<LaserScript>().laserHitPoint.y, 3);
 	}
 
 	[Fact]
@@ -198,12 +204,12 @@ public class JobTests {
 	[Fact]
 	public void GizmosShowTheConeTheLaserAndTheWaypoints() {
 		StartLevel(0);
-		string lines = Gizmos();
+		string lines = Output("gizmos");
 		Assert.Contains("(0.00, -3.00) (3.04, -4.00) cyan", lines);
 		Assert.Contains("(0.00, -3.00) (0.00, 4.00) blue", lines);
 		Assert.Contains("Gizmos.DrawLine (-5.00, -4.00) (-5.00, 3.00) red", lines);
 		Assert.Contains("Gizmos.DrawWireSphere (6.00, -1.00) 0.5", lines);
 		Do("mouse 640 60", "run 1");
-		Assert.Contains("(0.00, -3.00) (3.08, -4.00) red", Gizmos());
+		Assert.Contains("(0.00, -3.00) (3.08, -4.00) red", Output("gizmos"));
 	}
 }
