@@ -30,7 +30,7 @@ namespace UnityEngine {
 		// The nearest collider that the unbounded ray meets; a ray that starts inside one meets it at once.
 		public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction) {
 			RaycastHit2D hit = new RaycastHit2D();
-			float length = (float)Math.Sqrt(direction.x * direction.x + direction.y * direction.y);
+			float length = ((Vector3)direction).magnitude;
 			float dx = direction.x / length, dy = direction.y / length, nearest = float.MaxValue;
 			foreach (Collider2D c in Colliders()) {
 				Vector3 centre = c.transform.position;
