@@ -74,11 +74,10 @@ public class PlayerScript : MonoBehaviour {
 			mouseX = Input.mousePosition.x;
 			mouseY = Input.mousePosition.y;
 			
-			Vector3 screenPos = camera.ScreenToWorldPoint(new Vector3(mouseX,mouseY,camera.nearClipPlane));
+			Vector3 cursorPos = camera.ScreenToWorldPoint(new Vector3(mouseX,mouseY,camera.nearClipPlane));
 			
-			Vector3 playerPos = new Vector3(screenPos.x, screenPos.y, transform.position.z);
-			float xt = playerPos.x - transform.position.x;
-			float yt = playerPos.y - transform.position.y;
+			float xt = cursorPos.x - transform.position.x;
+			float yt = cursorPos.y - transform.position.y;
 			
 			
 			// Angle from local up to the cursor, negated because positive Z rotation turns
