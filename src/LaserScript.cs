@@ -50,8 +50,8 @@ public class LaserScript : MonoBehaviour {
 		laserHitPoint = new Vector3(hitInfo.point.x, hitInfo.point.y, 0f);
 		// Halved so the collider sits at the midpoint between this origin and the hit point; a hit
 		// 6 units away puts it 3 units out.
-		Vector3 localHitPoint = transform.InverseTransformPoint(laserHitPoint) / 2;
-		laserCollider.localPosition = localHitPoint;
+		Vector3 localMidPoint = transform.InverseTransformPoint(laserHitPoint) / 2;
+		laserCollider.localPosition = localMidPoint;
 		// Y scale equals the world distance to the hit, so the collider spans the whole beam when
 		// its mesh is one unit tall.
 		laserCollider.localScale = new Vector3 (0.5f, (laserHitPoint - this.transform.position).magnitude, 1.0f);
