@@ -22,7 +22,7 @@ public class WaypointWalkerScript : MonoBehaviour {
 						// hy is the arrival radius; it must exceed one step (movementSpeed times
 						// the timestep) or the walker can overshoot and circle.
 						if ((nextWaypoint.transform.position - this.transform.position).magnitude < hy) {
-								Debug.Log (("Yea i readched: " + nextWaypoint));
+								Debug.Log ("Yea i readched: " + nextWaypoint);
 								pointer++;
 								if (pointer >= waypoints.GetLength (0)) {
 										pointer = 0;
