@@ -1,12 +1,13 @@
 using UnityEngine;
 
 // NOTE: Dont let the parent object scale change!! Angle calculation wont work properly!
+/// <summary>
+/// Checks each enemy under enemies against a cone around local up and converts the ones it can see.
+/// </summary>
 public class ViewCone : MonoBehaviour {
 	
 	// Use this for initialization
 	void Start () {
-		// Checks each enemy under enemies against a cone around local up and converts the ones it
-		// can see.
 		lineRenderer = this.transform.gameObject.GetComponent<LineRenderer>();
 	}
 	
